@@ -17,7 +17,7 @@ public class UIManager : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(playThroughCount > 1){
-		currentHeroCountDisplay.text = "Heroes: ";
+		currentHeroCountDisplay.text = "Heroes: " + heroMng.currentHeroes.ToString();
 		playThroughCountDisplay.text = "Playthrough: " + playThroughCount.ToString();
 		}
 	}
