@@ -108,7 +108,7 @@ public static class Player {
 					Vector3 p = o.transform.position;
 					string text = o.GetComponent<TextMesh>()?.text ?? o.GetComponent<Text>()?.text;
 					Animator panel = o.GetComponent<Animator>();
-					Console.WriteLine($"{o.name} ({p.x:0.##}, {p.y:0.##}) {text} {(panel == null ? "" : "isHidden: " + panel.GetBool("isHidden"))}");
+					Console.WriteLine($"{o.name} ({p.x:0.##}, {p.y:0.##}) {text}{(panel == null ? "" : $"enabled: {panel.enabled}, isHidden: {panel.GetBool("isHidden")}")}");
 				}
 				return;
 			default: Console.WriteLine(help); return;
