@@ -29,6 +29,7 @@ public class GameTests {
 		Hero hero = Find<Hero>();
 		Assert.InRange(hero.heroAttackKey, 'a', 'z');
 		Assert.Equal(hero.heroAttackKey.ToString(), hero.attackKey.text);
+		Assert.Same(hero.transform, hero.attackKey.transform.parent);
 		Enemy enemy = Find<Enemy>();
 		Assert.InRange(enemy.enemyHealth, 275, 548);
 		Assert.Equal("HP: " + enemy.enemyHealth, enemy.enemyHealthDisplay.text);
