@@ -24,8 +24,7 @@ public class Hero : MonoBehaviour {
 	}
 	public char GenerateAttackKey()
 	{
-		int temp = Random.Range(0, 26);
-		char letter = (char)('a' + temp);
+		char letter = (char)('a' + Random.Range(0, 26));
 		Debug.Log(letter);
 		return letter;
 	}
