@@ -1,4 +1,4 @@
-// Tests: each job played through the example's levels and commands.
+// Tests: the game played through the example's levels and commands.
 using System.IO;
 using UnityEngine;
 using Xunit;
